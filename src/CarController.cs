@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 /// <summary>
-/// Drives the player car each physics step from keyboard on WIN or touch plus tilt on ANDROID, and
+/// Drives the player car each physics step from keyboard on EDITOR or touch plus tilt on ANDROID, and
 /// handles respawn, shield and magnet timers.
 /// </summary>
 public class CarController : MonoBehaviour
@@ -57,7 +57,7 @@ public class CarController : MonoBehaviour
     void FixedUpdate()
     {
         //键盘控制
-        if (Data.AllowCtlCar && Data.Instance.Plat == Data.PlatFrom.WIN)
+        if (Data.AllowCtlCar && Data.Instance.Plat == Data.PlatFrom.EDITOR)
         {
             if (Input.GetKeyDown(KeyCode.W))
             {
