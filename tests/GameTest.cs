@@ -79,11 +79,8 @@ public abstract class GameTest : IDisposable
     /// <summary>From the menu through the garage to the end of the countdown; a run after the first unless asked.</summary>
     protected static void StartRun(bool first = false, bool android = false)
     {
-        if (!first)
-        {
-            PlayerPrefs.SetInt("First", 1);
-            Launch(android);
-        }
+        if (!first) PlayerPrefs.SetInt("First", 1);
+        Launch(android);
         OpenGarage();
         Click("PlayButton");
         Wait(3.1f);

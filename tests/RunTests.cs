@@ -61,7 +61,15 @@ public class RunTests : GameTest
     [Fact]
     public void OnAPhoneATouchSpeedsUpAndTheTiltSteers()
     {
-        StartRun(android: true);
+        StartRun(first: true, android: true);
+        Input.Tilt(-0.12f);
+        Input.Touch(540, 300);
+        Wait(0.5f);
+        Input.Lift(540, 300);
+        Input.Tilt(0);
+        Wait(1);
+        Assert.True(Shown("Guide_2"));
+        Assert.False(Shown("Guide_3"));
         Input.Touch(540, 300);
         Wait(2);
         Assert.True(Data.CarSpeed > 20);
@@ -69,7 +77,8 @@ public class RunTests : GameTest
         Input.Tilt(0.25f);
         Wait(0.2f);
         Assert.Equal(0.25f * 6 * 10, Car.GetComponent<Rigidbody>().velocity.x, 3);
-        Assert.Equal(3f, Car.transform.position.x, 0);
+        Assert.Equal(-0.12f * 6 * 10 * 0.5f + 3, Car.transform.position.x, 1);
+        Assert.True(Shown("Guide_3"));
     }
 
     [Fact]
@@ -237,6 +246,7 @@ public class RunTests : GameTest
         Assert.Equal(2, Data.CarHP);
         Assert.Equal(2, Hearts);
         Assert.Equal("0", Text("Game_Speed"));
+        Assert.Equal(RigidbodyConstraints.None, Car.GetComponent<Rigidbody>().constraints & RigidbodyConstraints.FreezeAll);
         Wait(2);
         Assert.True(Controller.Allive);
         Assert.False(enemy.activeSelf);

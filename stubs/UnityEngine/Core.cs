@@ -17,7 +17,7 @@ namespace UnityEngine
         public static float deltaTime => fixedDeltaTime * timeScale;
         internal static double now;
         public static float time => (float)now;
-        public static int frameCount { get; internal set; }
+        internal static int frameCount;
     }
 
     public enum KeyCode { None, Space, A, D, P, S, W }
@@ -102,7 +102,6 @@ namespace UnityEngine
         public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
         public static void SetInt(string key, int value) { Values[key] = value; Save(); }
         public static void SetString(string key, string value) { Values[key] = value; Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
 
         public static void Save()
         {

@@ -17,15 +17,15 @@ namespace UnityEngine
     public sealed class Rigidbody : Component
     {
         public Vector3 velocity;
-        public float mass = 1;
         public RigidbodyConstraints constraints;
 
-        /// <summary>A force along the line from the explosion, falling off to 0 at the radius, over one fixed step.</summary>
+        /// <summary>A force along the line from the explosion, falling off to 0 at the radius, over one fixed step
+        /// (the body's mass is 1).</summary>
         public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius)
         {
             Vector3 d = transform.position - explosionPosition;
             float falloff = 1 - d.magnitude / explosionRadius;
-            if (falloff > 0) velocity += d.normalized * (explosionForce * falloff * Time.fixedDeltaTime / mass);
+            if (falloff > 0) velocity += d.normalized * (explosionForce * falloff * Time.fixedDeltaTime);
         }
     }
 
@@ -64,8 +64,6 @@ namespace UnityEngine
 
     public sealed class Collision
     {
-        public Collider collider { get; internal set; }
-        public Rigidbody rigidbody { get; internal set; }
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
     }
@@ -80,7 +78,6 @@ namespace UnityEngine
     {
         public Collider collider { get; internal set; }
         public Transform transform => collider.transform;
-        public float distance { get; internal set; }
     }
 
     public static class Physics
@@ -120,8 +117,8 @@ namespace UnityEngine
                             if (brb != null) brb.velocity = Vector3.zero;
                             events.Add(() =>
                             {
-                                Send(a, arb, "OnCollisionEnter", new Collision { collider = b, rigidbody = brb, gameObject = brb != null ? brb.gameObject : b.gameObject });
-                                Send(b, brb, "OnCollisionEnter", new Collision { collider = a, rigidbody = arb, gameObject = arb != null ? arb.gameObject : a.gameObject });
+                                Send(a, arb, "OnCollisionEnter", new Collision { gameObject = brb != null ? brb.gameObject : b.gameObject });
+                                Send(b, brb, "OnCollisionEnter", new Collision { gameObject = arb != null ? arb.gameObject : a.gameObject });
                             });
                         }
                     }
@@ -164,7 +161,7 @@ namespace UnityEngine
                     far = Math.Min(far, Math.Max(t1, t2));
                     hit = near <= far;
                 }
-                if (hit && near < best) { best = near; hitInfo = new RaycastHit { collider = box, distance = near }; }
+                if (hit && near < best) { best = near; hitInfo = new RaycastHit { collider = box }; }
             }
             return best < float.MaxValue;
         }
