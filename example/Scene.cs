@@ -20,12 +20,10 @@ public static class Scene
     public static readonly Dictionary<string, GameObject> Objects = new Dictionary<string, GameObject>();
     public static GameObject Get(string name) { Objects.TryGetValue(name, out GameObject g); return g; }
 
-    /// <summary>A fresh world (the screen size kept) holding the game's scene; lifecycle messages run once it is all built.</summary>
+    /// <summary>A fresh world holding the game's scene; lifecycle messages run once it is all built.</summary>
     public static void Build(bool android)
     {
-        int w = Screen.width, h = Screen.height;
         PlayerLoop.Reset();
-        Screen.SetResolution(w, h, true);
         // The game's static run state as a fresh process has it.
         Data.AllowCtlCar = false; Data.StartGame = false; Data.CarSpeed = 10; Data.RoadNo = 1; Data.RoadNumber = 0;
         Data.CarMaxSpeed = 0; Data.CarHP = 0; Data.Accelerated = 0; Data.Decelerated = 0;
