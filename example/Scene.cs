@@ -231,12 +231,13 @@ public static class Scene
         Garage = show.AddComponent<ShowCar>();
         Garage.CarF = Obj("CarF", show);
         Obj("Stand", Garage.CarF);
-        Box(Obj("Cube", show), Vector3.zero, V(6, 4, 1), false);
+        GameObject cube = Obj("Cube", show);
+        Box(cube, Vector3.zero, V(6, 4, 1), false);
         Camera uiCam = Obj("UICamera", show, 0, 0, -10).AddComponent<Camera>();
         uiCam.orthographic = true; uiCam.orthographicSize = 5;
         SlashShowCar slash = show.AddComponent<SlashShowCar>();
         slash.UICamera = uiCam;
-        slash.Target = 1000; // used by the script as the ray's length
+        slash.Target = 1 << cube.layer;
 
         // UI.
         GameObject c = U("Canvas", null, sw / 2, sh / 2);

@@ -12,8 +12,6 @@ public class BuyCar : MonoBehaviour
         EventParams_2 eventParams = new EventParams_2("ClickVedio_UnLockCar", "shop", (Data.CarNo + 1).ToString());
         Debug.Log("解锁第" + (Data.CarNo + 1).ToString() + "辆车");
         Nativebridge.Instance.ReportAnalytics("Video_Event", eventParams);
-        // The click event is sent twice in a row.
-        Nativebridge.Instance.ReportAnalytics("Video_Event", eventParams);
         Nativebridge.Instance.rewardCallback = Buy;
         Nativebridge.Instance.ShowRewardedVideoAd();
     }

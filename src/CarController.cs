@@ -49,18 +49,20 @@ public class CarController : MonoBehaviour
     /// </summary>
     int Mark_X = 0; //0为 无输入 -1左转  1右转   
     bool Down; //按下屏幕
+    bool DownW;
     bool ProtectIng;
     /// <summary>
-    /// Input and velocity are set here at the physics rate, so GetKeyDown and GetMouseButton edges
-    /// can be missed or seen twice between frames.
+    /// Input and velocity are set here at the physics rate, so GetKeyDown edges can be missed or
+    /// seen twice between frames; W keeps its own held state in DownW, as Down does for the finger.
     /// </summary>
     void FixedUpdate()
     {
         //键盘控制
         if (Data.AllowCtlCar && Data.Instance.Plat == Data.PlatFrom.EDITOR)
         {
-            if (Input.GetKeyDown(KeyCode.W))
+            if (Input.GetKey(KeyCode.W) && !DownW)
             {
+                DownW = true;
                 if (GameCtl.isFirstTime)
                 {
                     UICtl.Instance.HideGuide_2();
@@ -68,8 +70,9 @@ public class CarController : MonoBehaviour
                 Debug.Log("按下W");
                 CarAudio.Instance.SpeedUpl();
             }
-            if (Input.GetKeyUp(KeyCode.W))
+            if (!Input.GetKey(KeyCode.W) && DownW)
             {
+                DownW = false;
                 Debug.Log("松开W");
                 CarAudio.Instance.SpeedNormal();
             }

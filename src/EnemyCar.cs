@@ -75,7 +75,10 @@ public class EnemyCar : MonoBehaviour
     public void TrunRight()
     {
         float Sharp = Random.Range(1f, 3f);
-        transform.DOMoveX(Sharp, 1f).SetEase(Ease.Linear);
+        transform.DOMoveX(Sharp, 1f).SetEase(Ease.Linear).OnComplete(() =>
+        {
+            Light_R.SetActive(false);
+        });
     }
     /// <summary>
     /// 碰撞来控制游戏输赢

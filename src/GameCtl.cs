@@ -67,10 +67,8 @@ public class GameCtl : MonoBehaviour
         // Example: a car with deceleration 3 gets 3 + 4 = 7.
         Data.Decelerated = ShowCarsScript.CarDeceleration[Data.CarNo] + 4;
         Debug.Log(string.Format("本局游戏血量为{0}", Data.CarHP));
-        // The logged numbers add another 2 and 4 on top of the values already stored, so they read
-        // higher than what the run uses.
-        Debug.Log(string.Format("当前加速度为{0}", Data.Accelerated + 2f));
-        Debug.Log(string.Format("当前减速度为{0}", Data.Decelerated + 4f));
+        Debug.Log(string.Format("当前加速度为{0}", Data.Accelerated));
+        Debug.Log(string.Format("当前减速度为{0}", Data.Decelerated));
         ///===========产生敌人
         Data.Instance.Manager.GetComponentInChildren<EnemyCtl>().StartCreateEnemy();
         ///==============UI的各项数值更新
@@ -292,6 +290,8 @@ public class GameCtl : MonoBehaviour
         ///============吧摄像机位置恢复原先的
         Camera.main.GetComponent<FollowCamera>().ResetPos();
         Camera.main.GetComponent<FollowCamera>().Follow = false;
+        // A repair still on its way would otherwise use a card on the car removed below.
+        UICtl.Instance.RepairCar_UI.transform.DOKill();
         ///==========移除车
         Destroy(GameObject.FindWithTag("Player").gameObject);
         ///======停止创建车辆

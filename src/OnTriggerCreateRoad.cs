@@ -33,12 +33,13 @@ public class OnTriggerCreateRoad : MonoBehaviour {
                     Debug.Log("道路编号" + Data.RoadNo.ToString());
                     GameObject No = Manager.GetComponentInChildren<RoadController>().Pop(Data.RoadNo);
                     // This segment goes one slot further on, at (RoadNumber + 1) * 100, leaving
-                    // the slot at RoadNumber * 100 for the tunnel. Example: segment 25 goes to z =
-                    // 2600 and the tunnel to z = 2500.
+                    // the slot at RoadNumber * 100 for the tunnel; the count then skips that slot.
+                    // Example: segment 25 goes to z = 2600, the tunnel to z = 2500, the next to 2700.
                     No.transform.position = new Vector3(0, 0, (Data.RoadNumber +1) * 100);
                     No.SetActive(true);
                     Debug.Log("====创建隧道");
                     Manager.GetComponentInChildren<RoadController>().CreateTunnel(Data.RoadNumber);
+                    Data.RoadNumber++;
                 }
                 else///创建普通道路
                 {

@@ -28,22 +28,20 @@ public class Qiandao : MonoBehaviour
         }
         if (!PlayerPrefs.HasKey("LastS"))
         {
-            // "1" never equals a weekday name, so a fresh install always falls to the reset
-            // branch.
+            // "1" never equals a date, so a fresh install always falls to the reset branch.
             PlayerPrefs.SetString("LastS", "1");//上一次登录的，连续签到为0，上一次登录时间为1
         }
     }
     public  void Check()
     {
         string Bu;
-        // Only weekday names are compared, not dates, so a gap of exactly whole weeks still looks
-        // like yesterday or today.
-        Bu = (System.DateTime.Now.AddDays(-1)).DayOfWeek.ToString ( );
+        // Whole dates are compared, so a gap of whole weeks does not look like yesterday or today.
+        Bu = (System.DateTime.Now.AddDays(-1)).ToString ("yyyy-MM-dd");
         
 
         string n;
        
-        n = System.DateTime.Now.DayOfWeek.ToString();
+        n = System.DateTime.Now.ToString("yyyy-MM-dd");
 
         // Last sign-in was yesterday, so the streak continues and button SignTime-1 becomes
         // claimable.
@@ -52,13 +50,13 @@ public class Qiandao : MonoBehaviour
             ShowSignUI();
             Debug.Log("====启动签到方法第" + PlayerPrefs.GetInt("SignTime") + "天");
             // SignTime 0 after a streak means the last slot is offered; with seven buttons that is
-            // index 6.
+            // index 6, and the six before it are signed.
             if (PlayerPrefs.GetInt("SignTime") == 0)
             {
                 for (int i = 0; i < SignButtons.Count - 1; i++)
                 {
                     SignButtons[i].GetComponent<Button>().enabled = false;
-                    SignButtons[i].GetComponent<Image>().sprite = NotSigned;
+                    SignButtons[i].GetComponent<Image>().sprite = HasSigned;
                 }
                 SignButtons[SignButtons.Count - 1].GetComponent<Image>().sprite = NowSigned;
             }
@@ -116,7 +114,7 @@ public class Qiandao : MonoBehaviour
     public void SignMark()
     {
         string datetime;
-        datetime = System.DateTime.Now.DayOfWeek.ToString();
+        datetime = System.DateTime.Now.ToString("yyyy-MM-dd");
         PlayerPrefs.SetString("LastS", datetime);
         PlayerPrefs.SetInt("SignTime", PlayerPrefs.GetInt("SignTime") + 1);
         // After the seventh claim the count wraps to 0; Check treats 0 as the special case above.

@@ -32,9 +32,8 @@ public class SlashShowCar : MonoBehaviour
             Debug.Log("点击左键");
             _ray = UICamera.ScreenPointToRay(Input.mousePosition);
             Debug.DrawRay(UICamera.transform.position, UICamera.transform.forward * 100, Color.red);
-            // The third argument here is the ray length rather than a layer mask, since this
-            // overload takes maxDistance third.
-            if (Physics.Raycast(_ray, out _hit, Target))
+            // Only colliders on the layers in Target are hit, at any distance.
+            if (Physics.Raycast(_ray, out _hit, Mathf.Infinity, Target))
             {
                 Debug.Log(_hit.transform.name);
                 // A drag only counts if the press started on the object named "Cube".

@@ -16,8 +16,7 @@ public class TextureAnimation : MonoBehaviour
         float x_offset = GetComponent<Renderer>().material.mainTextureOffset.x;
         y_offset += Time.deltaTime * offsetSpeed_Y;
         x_offset += Time.deltaTime * offsetSpeed_X;
-        // Wraps by one tile so the offset never grows without bound; negative speeds are not
-        // wrapped and keep decreasing.
+        // Wraps by one tile either way so the offset never grows or falls without bound.
         if (y_offset > 1)
         { 
             y_offset--;
@@ -25,6 +24,14 @@ public class TextureAnimation : MonoBehaviour
         if (x_offset > 1)
         {
             x_offset--;
+        }
+        if (y_offset < 0)
+        {
+            y_offset++;
+        }
+        if (x_offset < 0)
+        {
+            x_offset++;
         }
         GetComponent<Renderer>().material.mainTextureOffset = new Vector2(x_offset, y_offset);
     }

@@ -355,7 +355,7 @@ public class UICtl : MonoBehaviour
         //更新当前是哪一个速度颜色
         Image img = UICtl.Instance.SpeedSlider;
 
-        // Bands on the shown speed: up to 75, 76 to 85, 86 to 95, 96 to 105, then 115 and up; a
+        // Bands on the shown speed: up to 75, 76 to 85, 86 to 95, 96 to 105, then 106 and up; a
         // band only animates when its own bar is not already active.
         int Speed = (int)(4 * Data.CarSpeed);
         if (Speed <= 75)//60-75
@@ -390,8 +390,7 @@ public class UICtl : MonoBehaviour
             }
             img.color = img.color = Color_4;
         }
-        // Shown speeds from 106 to 114 match no band, so the colour and bar stay as they were.
-        if (Speed >= 115)
+        if (Speed > 105)
         {
             if (!SpeedColors[4].gameObject.activeSelf)
             {
@@ -586,7 +585,9 @@ public class UICtl : MonoBehaviour
         Debug.Log(myposition);
         AddScore.SetActive(true);
 
-        // Rises one world unit over one second, then hides; tapping again hides and restarts it.
+        // Rises one world unit over one second, then hides; another overtake kills the rise and
+        // restarts it.
+        AddScore.transform.DOKill();
         AddScore.transform.DOMoveY(AddScore.transform.position.y + 1, 1).OnComplete(
             () =>
             {

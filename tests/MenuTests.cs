@@ -5,7 +5,7 @@ using Xunit;
 
 public class MenuTests : GameTest
 {
-    static string Day(int back) => DateTime.Now.AddDays(-back).DayOfWeek.ToString();
+    static string Day(int back) => DateTime.Now.AddDays(-back).ToString("yyyy-MM-dd");
     static bool Enabled(string button) => Scene.Get(button).GetComponent<Button>().enabled;
 
     [Fact]

@@ -102,6 +102,9 @@ public class RunTests : GameTest
         Assert.Equal(2600, Data.Instance.RoadOnPath.Last().transform.position.z);
         Assert.Equal(37, Data.LimitedMaxSpeed);
         Assert.Equal(17, Data.NormalSpeed);
+        Car.transform.position = new Vector3(0, 0, 2640);
+        while (Data.RoadNumber == 26) PlayerLoop.Frame();
+        Assert.Equal(new[] { 2600f, 2700f }, Data.Instance.RoadOnPath.Select(r => r.transform.position.z));
         Wait(5.7f);
         Assert.False(Shown("SpeedUpUI"));
     }
@@ -320,19 +323,25 @@ public class RunTests : GameTest
     [Fact]
     public void GameOverRestartsGoesHomeOrToTheShop()
     {
+        PlayerPrefs.SetInt("R", 1);
         CrashOut();
+        Click("RepairButton");
         Click("GameOverRestart");
         Assert.Equal("3", Text("CountNumber"));
         Assert.Equal(8f, Car.transform.position.z, 0);
         Assert.Contains("\"btn_name\":\"fail_restart\"", Out);
 
         Wait(3.1f);
+        Assert.Equal(1, Pref("R"));
         Key(KeyCode.D, 1);
         Wait(1.6f);
+        Click("RepairButton");
         Click("GameOverHome");
         Assert.True(Shown("Main_Panel"));
         Assert.Null(Car);
         Assert.Empty(Data.Instance.RoadOnPath);
+        Wait(0.7f);
+        Assert.Equal(1, Pref("R"));
 
         OpenGarage();
         Click("PlayButton");

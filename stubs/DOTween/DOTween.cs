@@ -170,6 +170,9 @@ namespace DG.Tweening
                 return k => target.localScale = Vector3.LerpUnclamped(from, endValue, k);
             });
 
+        /// <summary>Stops the target's tweens where they are, without their OnComplete.</summary>
+        public static int DOKill(this Component target) => DOTween.tweens.RemoveAll(t => t.target == target);
+
         public static TweenerCore<Vector3, Vector3, VectorOptions> DOScale(this Transform target, float endValue, float duration) =>
             target.DOScale(Vector3.one * endValue, duration);
 

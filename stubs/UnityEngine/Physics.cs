@@ -140,12 +140,12 @@ namespace UnityEngine
                     foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToList()) PlayerLoop.Send(mb, message, arg);
         }
 
-        /// <summary>The nearest box the ray meets within maxDistance.</summary>
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
+        /// <summary>The nearest box on a layer in layerMask that the ray meets within maxDistance.</summary>
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask = ~0)
         {
             hitInfo = default;
             float best = float.MaxValue;
-            foreach (BoxCollider box in colliders.OfType<BoxCollider>().Where(Live))
+            foreach (BoxCollider box in colliders.OfType<BoxCollider>().Where(b => Live(b) && (layerMask & 1 << b.gameObject.layer) != 0))
             {
                 var (min, max) = box.Bounds();
                 float near = 0, far = maxDistance;
