@@ -19,13 +19,11 @@ public class BuyCar : MonoBehaviour
     public void Buy()
     {
         //看完视频的事件
-        string lcc = PlayerPrefs.GetString("LCC");
-        // Each car index maps to one character of "LCC"; the digit there is the number of videos
-        // already watched for that car.
-        int aa = int.Parse(lcc.Substring(Data.CarNo,1));
         EventParams_2 eventParams = new EventParams_2("WatchVedio_UnlockCar_Success", "shop", (Data.CarNo + 1).ToString());
         Nativebridge.Instance.ReportAnalytics("Video_Event", eventParams);
         string LCLT1 = PlayerPrefs.GetString("LCC");
+        // Each car index maps to one character of "LCC"; the digit there is the number of videos
+        // already watched for that car.
         int i = int.Parse(LCLT1.Substring(Data.CarNo, 1));
         // A count of 9 becomes "10", which widens the string and shifts every later car's digit.
         i = i + 1;
@@ -48,8 +46,6 @@ public class BuyCar : MonoBehaviour
             // Uses the "LCC" length for the tail, so "LockCar" has to be the same length as "LCC".
             string LCLT_h = LCLT.Substring(Data.CarNo + 1, LCLT1_Lenght - 1 - Data.CarNo);
             PlayerPrefs.SetString("LockCar", LCLT_d + i.ToString() + LCLT_h);
-            string lcc1 = PlayerPrefs.GetString("LCC");
-            int aa1 = int.Parse(lcc.Substring(Data.CarNo, 1));
 
             EventParams_2 eventParams_ = new EventParams_2("WatchVedio_UnlockCar_Success", "shop", (Data.CarNo + 1).ToString());
             Nativebridge.Instance.ReportAnalytics("Video_Event", eventParams_);

@@ -36,7 +36,6 @@ public class ClickSign : MonoBehaviour
         // SignMark advances the streak and records today, so Check will not reopen the panel until
         // another day.
         Manager.GetComponentInChildren<Qiandao>().SignMark();
-        Transform Panel = transform.parent.parent;
 
         UICtl.Instance.ShowTip(GoldNumber);
 

@@ -13,9 +13,9 @@ public class FixedUI : MonoBehaviour
     {
         // Ratios of at least 1.78, taller than 16:9, push the top HUD down. Example: 2340x1080
         // gives about 2.17.
-        if ((float)Screen.height / (float)Screen.width >= 1.78f)
+        if ((float)Screen.height / Screen.width >= 1.78f)
         {
-            Debug.Log((float)Screen.height / (float)Screen.width);
+            Debug.Log((float)Screen.height / Screen.width);
             Debug.Log("长屏");
             GoldImage.GetComponent<RectTransform>().anchoredPosition = new Vector2(-164.735f, -120f);
             TopImage.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, -110f);

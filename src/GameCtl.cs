@@ -417,21 +417,21 @@ public class GameCtl : MonoBehaviour
                 {
                     Debug.Log("增加修车");
                     PlayerPrefs.SetInt("R", Data.R + 1);
-                    string C = UICtl.Instance.Repair_Gameover.text = UICtl.Instance.RepairText_Shop.text = Data.R.ToString() ;
+                    UICtl.Instance.Repair_Gameover.text = UICtl.Instance.RepairText_Shop.text = Data.R.ToString();
                     break;
                 }
             case 1:
                 {
                     Debug.Log("增加绿灯");
                     PlayerPrefs.SetInt("T1", Data.Tool_1 + 1);
-                    string C = UICtl.Instance.Tool_1.text = UICtl.Instance.Tool_1_Shop.text = Data.Tool_1.ToString() ;
+                    UICtl.Instance.Tool_1.text = UICtl.Instance.Tool_1_Shop.text = Data.Tool_1.ToString();
                     break;
                 }
             case 2:
                 {
                     Debug.Log("增加保护");
                     PlayerPrefs.SetInt("T2", Data.Tool_2 + 1);
-                    string C = UICtl.Instance.Tool_2.text = UICtl.Instance.Tool_2_Shop.text = Data.Tool_2.ToString() ;
+                    UICtl.Instance.Tool_2.text = UICtl.Instance.Tool_2_Shop.text = Data.Tool_2.ToString();
                     break;
                 }
 
@@ -448,21 +448,21 @@ public class GameCtl : MonoBehaviour
                 {
                     Debug.Log("减少修车");
                     PlayerPrefs.SetInt("R", Data.R - 1);
-                    string C = UICtl.Instance.RepairText_Shop.text = UICtl.Instance.RepairText_Shop.text = UICtl.Instance.Repair_Gameover.text = Data.R.ToString() ;
+                    UICtl.Instance.RepairText_Shop.text = UICtl.Instance.Repair_Gameover.text = Data.R.ToString();
                     break;
                 }
             case 1:
                 {
                     Debug.Log("减少绿灯");
                     PlayerPrefs.SetInt("T1", Data.Tool_1 - 1);
-                    string C = UICtl.Instance.Tool_1.text = UICtl.Instance.Tool_1_Shop.text = Data.Tool_1.ToString() ;
+                    UICtl.Instance.Tool_1.text = UICtl.Instance.Tool_1_Shop.text = Data.Tool_1.ToString();
                     break;
                 }
             case 2:
                 {
                     Debug.Log("减少保护");
                     PlayerPrefs.SetInt("T2", Data.Tool_2 - 1);
-                    string C = UICtl.Instance.Tool_2.text = UICtl.Instance.Tool_2_Shop.text = Data.Tool_2.ToString() ;
+                    UICtl.Instance.Tool_2.text = UICtl.Instance.Tool_2_Shop.text = Data.Tool_2.ToString();
                     break;
                 }
 

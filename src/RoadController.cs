@@ -124,8 +124,7 @@ public class RoadController : MonoBehaviour {
             Destroy(Road);
             return;
         }
-        GameObject No1 = Road.gameObject;
-        Destroy(No1);
+        Destroy(Road);
     }
     /// <summary>
     /// Positions the tunnel from Data.RoadNumber; the Number argument is ignored.

@@ -65,7 +65,7 @@ public class ShowCar : MonoBehaviour
         Slider_Accaleration.fillAmount = (1f / 3) * CarAccaleration[Data.CarNo];
         Slider_Deceleration.fillAmount = (1f / 3) * CarDeceleration[Data.CarNo];
         //锁车查看
-        string V = PlayerPrefs.GetString(LockCAR).ToString();
+        string V = PlayerPrefs.GetString(LockCAR);
         //如果状态是锁车状态，就显示播放和按钮
         if (V.Substring(Data.CarNo, 1).Equals("A"))
         {
@@ -107,7 +107,7 @@ public class ShowCar : MonoBehaviour
         Slider_Accaleration.fillAmount = (1f / 3) * CarAccaleration[Data.CarNo];
         Slider_Deceleration.fillAmount = (1f / 3) * CarDeceleration[Data.CarNo];
         //锁车查看
-        string V = PlayerPrefs.GetString(LockCAR).ToString();
+        string V = PlayerPrefs.GetString(LockCAR);
         //如果状态是锁车状态，就显示播放和按钮
         if (V.Substring(Data.CarNo, 1).Equals("A"))
         {

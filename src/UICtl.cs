@@ -372,7 +372,7 @@ public class UICtl : MonoBehaviour
             {
                 ShowSppedColorWithEffect(2);
             }
-            img.color = img.color = Color_2;
+            img.color = Color_2;
         }
         if (Speed > 85 && Speed <= 95)//85-95
         {
@@ -380,7 +380,7 @@ public class UICtl : MonoBehaviour
             {
                 ShowSppedColorWithEffect(3);
             }
-            img.color = img.color = Color_3;
+            img.color = Color_3;
         }
         if (Speed > 95 && Speed <= 105)//95-105
         {
@@ -388,7 +388,7 @@ public class UICtl : MonoBehaviour
             {
                 ShowSppedColorWithEffect(4);
             }
-            img.color = img.color = Color_4;
+            img.color = Color_4;
         }
         if (Speed > 105)
         {
@@ -396,7 +396,7 @@ public class UICtl : MonoBehaviour
             {
                 ShowSppedColorWithEffect(5);
             }
-            img.color = img.color = Color_5;
+            img.color = Color_5;
         }
     }
 

@@ -7,14 +7,13 @@ public class UIScaleEffect : MonoBehaviour
 {
     private void Start()
     {
-        Sequence equ = null;
-      equ=  DOTween.Sequence();
+        Sequence sequence = DOTween.Sequence();
         Tween t1 = transform.DOScale(Vector3.one * 1.1f, 0.5f);
         Tween t2 = transform.DOScale(Vector3.one * 1f, 0.5f);
-        equ.Append(t1);
-        equ.Append(t2);
+        sequence.Append(t1);
+        sequence.Append(t2);
         // Minus one loops forever.
-        equ.SetLoops(-1);
-        equ.Play();
+        sequence.SetLoops(-1);
+        sequence.Play();
     }
 }

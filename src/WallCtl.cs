@@ -30,13 +30,12 @@ public class WallCtl : MonoBehaviour
                     Camera.main.GetComponent<FollowCamera>().Follow = false;
 
 
-                    GameObject manager = Data.Instance.Manager;
                     Data.AllowCtlCar = false;
                     Player.GetComponent<CarController>().HideDanqi();
 
                     Player.GetComponent<Rigidbody>().AddExplosionForce(100, this.transform.position, 20);
                     UICtl.Instance.SpeedSlider.fillAmount = 0;
-                    UICtl.Instance.Game_Speed.text = 0 + "";
+                    UICtl.Instance.Game_Speed.text = "0";
                     UICtl.Instance.HideSpeedColors();
 
                     // On the first-time run the life just taken is restored and play resumes, so
