@@ -27,7 +27,7 @@ public static class Scene
         // The game's static run state as a fresh process has it.
         Data.AllowCtlCar = false; Data.StartGame = false; Data.CarSpeed = 10; Data.RoadNo = 1; Data.RoadNumber = 0;
         Data.CarMaxSpeed = 0; Data.CarHP = 0; Data.Accelerated = 0; Data.Decelerated = 0;
-        Data.LimitedMaxSpeed = 35; Data.NormalSpeed = 15; Nativebridge.ShuNumber = 0;
+        Data.LimitedMaxSpeed = 35; Data.NormalSpeed = 15; Nativebridge.PlayTimeSinceAd = 0;
         Objects.Clear();
         PlayerLoop.Load(() => Make(android));
     }

@@ -21,31 +21,31 @@ public class BuyCar : MonoBehaviour
         //看完视频的事件
         EventParams_2 eventParams = new EventParams_2("WatchVedio_UnlockCar_Success", "shop", (Data.CarNo + 1).ToString());
         Nativebridge.Instance.ReportAnalytics("Video_Event", eventParams);
-        string LCLT1 = PlayerPrefs.GetString("LCC");
+        string VideoCounts = PlayerPrefs.GetString("LCC");
         // Each car index maps to one character of "LCC"; the digit there is the number of videos
         // already watched for that car.
-        int i = int.Parse(LCLT1.Substring(Data.CarNo, 1));
+        int Watched = int.Parse(VideoCounts.Substring(Data.CarNo, 1));
         // A count of 9 becomes "10", which widens the string and shifts every later car's digit.
-        i = i + 1;
-        int LCLT1_Lenght = LCLT1.Length;
-        string LCLT1_d = LCLT1.Substring(0, Data.CarNo);
+        Watched = Watched + 1;
+        int VideoCounts_Length = VideoCounts.Length;
+        string VideoCounts_Head = VideoCounts.Substring(0, Data.CarNo);
         // Rebuilds the string with only this car's digit replaced; for "0120" and car 2 the result
         // is "0130".
-        string LCLT1_h = LCLT1.Substring(Data.CarNo + 1, LCLT1_Lenght - 1 - Data.CarNo);
-        PlayerPrefs.SetString("LCC", LCLT1_d + i.ToString() + LCLT1_h);
+        string VideoCounts_Tail = VideoCounts.Substring(Data.CarNo + 1, VideoCounts_Length - 1 - Data.CarNo);
+        PlayerPrefs.SetString("LCC", VideoCounts_Head + Watched.ToString() + VideoCounts_Tail);
         Debug.Log(PlayerPrefs.GetString("LCC"));
         // "LC" holds, per car, the number of videos needed to unlock it; unlocking happens only on
         // an exact match.
-        int b = int.Parse(PlayerPrefs.GetString("LC").Substring(Data.CarNo, 1));
-        if (i == b)
+        int Needed = int.Parse(PlayerPrefs.GetString("LC").Substring(Data.CarNo, 1));
+        if (Watched == Needed)
         {
             Debug.Log("解锁车");
-            string LCLT = PlayerPrefs.GetString("LockCar");
-            Debug.Log(LCLT);
-            string LCLT_d = LCLT.Substring(0, Data.CarNo);
+            string LockState = PlayerPrefs.GetString("LockCar");
+            Debug.Log(LockState);
+            string LockState_Head = LockState.Substring(0, Data.CarNo);
             // Uses the "LCC" length for the tail, so "LockCar" has to be the same length as "LCC".
-            string LCLT_h = LCLT.Substring(Data.CarNo + 1, LCLT1_Lenght - 1 - Data.CarNo);
-            PlayerPrefs.SetString("LockCar", LCLT_d + i.ToString() + LCLT_h);
+            string LockState_Tail = LockState.Substring(Data.CarNo + 1, VideoCounts_Length - 1 - Data.CarNo);
+            PlayerPrefs.SetString("LockCar", LockState_Head + Watched.ToString() + LockState_Tail);
 
             EventParams_2 eventParams_ = new EventParams_2("WatchVedio_UnlockCar_Success", "shop", (Data.CarNo + 1).ToString());
             Nativebridge.Instance.ReportAnalytics("Video_Event", eventParams_);

@@ -41,7 +41,7 @@ public class CarAudio : MonoBehaviour
         Audio.Play();
     }
     //车辆加速行驶
-    public void SpeedUpl()
+    public void SpeedUp()
     {
         Audio.loop = true;
         Audio.clip = ClipS[1];

@@ -68,7 +68,7 @@ public class CarController : MonoBehaviour
                     UICtl.Instance.HideGuide_2();
                 }
                 Debug.Log("按下W");
-                CarAudio.Instance.SpeedUpl();
+                CarAudio.Instance.SpeedUp();
             }
             if (!Input.GetKey(KeyCode.W) && DownW)
             {
@@ -164,7 +164,7 @@ public class CarController : MonoBehaviour
                     {
                         UICtl.Instance.HideGuide_2();
                     }
-                    CarAudio.Instance.SpeedUpl();
+                    CarAudio.Instance.SpeedUp();
                     Down = true;
                 }
                 if (Data.CarSpeed < Data.LimitedMaxSpeed)
@@ -266,7 +266,7 @@ public class CarController : MonoBehaviour
         }
         if (Data.StartGame || Data.AllowCtlCar)
         {
-            Nativebridge.ShuNumber += Time.deltaTime;
+            Nativebridge.PlayTimeSinceAd += Time.deltaTime;
             //更新数据
             UICtl.Instance.UpdateCarSpeed();
             // Score is distance travelled from the start offset of 8, one point per 2 units; z =
@@ -290,11 +290,11 @@ public class CarController : MonoBehaviour
         //寻找玩家自身
         GameObject player = GameObject.FindWithTag("Player");
         player.GetComponent<CarController>().Allive = true;
-        GameObject tiaopozhiwu = Data.Instance.Manager.GetComponentInChildren<EnemyCtl>().EnemyBottle;
+        GameObject EnemyBottle = Data.Instance.Manager.GetComponentInChildren<EnemyCtl>().EnemyBottle;
         // All pooled enemy cars are hidden so the car does not respawn into one.
-        for (int i = 0; i < tiaopozhiwu.transform.childCount; i++)
+        for (int i = 0; i < EnemyBottle.transform.childCount; i++)
         {
-            tiaopozhiwu.transform.GetChild(i).gameObject.SetActive(false);
+            EnemyBottle.transform.GetChild(i).gameObject.SetActive(false);
         }
 
         // The car is placed relative to the camera, which stopped following at the crash, so it
@@ -320,10 +320,10 @@ public class CarController : MonoBehaviour
         UICtl.Instance.WarmingUI.SetActive(false);
         GameObject player = GameObject.FindWithTag("Player");
         player.GetComponent<CarController>().Allive = true;
-        GameObject tiaopozhiwu = Data.Instance.Manager.GetComponentInChildren<EnemyCtl>().EnemyBottle;
-        for (int i = 0; i < tiaopozhiwu.transform.childCount; i++)
+        GameObject EnemyBottle = Data.Instance.Manager.GetComponentInChildren<EnemyCtl>().EnemyBottle;
+        for (int i = 0; i < EnemyBottle.transform.childCount; i++)
         {
-            tiaopozhiwu.transform.GetChild(i).gameObject.SetActive(false);
+            EnemyBottle.transform.GetChild(i).gameObject.SetActive(false);
         }
 
         player.transform.position = Camera.main.transform.position + new Vector3(0, -20, 10);

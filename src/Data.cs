@@ -189,7 +189,7 @@ public class Data : MonoBehaviour {
         }
     }
     /// <summary>修车数量</summary>
-    public static int R
+    public static int RepairNumber
     {
         get
         {

@@ -13,7 +13,7 @@ public class EnemyCtl : MonoBehaviour
     public GameObject EnemyBottle;
     GameObject target;
 
-    int currtenNumber;
+    int currentNumber;
     public void StartCreateEnemy()
     {
         target = GameObject.FindWithTag("Player");
@@ -45,9 +45,9 @@ public class EnemyCtl : MonoBehaviour
                     int number = Random.Range(0, 7);
                     // Avoids picking the same pooled car twice in a row by stepping to the next
                     // index, wrapping 6 to 0.
-                    if (currtenNumber != number)
+                    if (currentNumber != number)
                     {
-                        currtenNumber = number;
+                        currentNumber = number;
                     }
                     else
                     {
@@ -56,16 +56,16 @@ public class EnemyCtl : MonoBehaviour
                         {
                             number = 0;
                         }
-                        currtenNumber = number;
+                        currentNumber = number;
                     }
                     // Indices 4 to 6 spawn in the right lane at x = 2.7, indices 0 to 3 in the
                     // left lane at -2.7.
-                    float Sharp_X = (currtenNumber) >= 4 ? 2.7f : -2.7f;
+                    float Sharp_X = currentNumber >= 4 ? 2.7f : -2.7f;
                     if (target)
                     {
                         var targetpos = target.transform.position;
                         //根据随机下一组数据创建车辆，并关闭
-                        GameObject car = EnemyCarList[currtenNumber];
+                        GameObject car = EnemyCarList[currentNumber];
                         // Turning the car off and on again fires OnEnable, which resets its speed,
                         // lights and Run flag.
                         car.SetActive(false);

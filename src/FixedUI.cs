@@ -19,11 +19,11 @@ public class FixedUI : MonoBehaviour
             Debug.Log("长屏");
             GoldImage.GetComponent<RectTransform>().anchoredPosition = new Vector2(-164.735f, -120f);
             TopImage.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, -110f);
-            Vector2 vector2 = SpeedImage.GetComponent<RectTransform>().anchoredPosition;
-            Vector2 vector22 = BloodImage.GetComponent<RectTransform>().anchoredPosition;
+            Vector2 SpeedPos = SpeedImage.GetComponent<RectTransform>().anchoredPosition;
+            Vector2 BloodPos = BloodImage.GetComponent<RectTransform>().anchoredPosition;
             // Speed and life bars keep their x and only move down to -240.
-            SpeedImage.GetComponent<RectTransform>().anchoredPosition = new Vector2(vector2.x, -240f);
-            BloodImage.GetComponent<RectTransform>().anchoredPosition = new Vector2(vector22.x, -240f);
+            SpeedImage.GetComponent<RectTransform>().anchoredPosition = new Vector2(SpeedPos.x, -240f);
+            BloodImage.GetComponent<RectTransform>().anchoredPosition = new Vector2(BloodPos.x, -240f);
         }
     }
 }

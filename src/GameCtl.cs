@@ -127,7 +127,7 @@ public class GameCtl : MonoBehaviour
     /// <summary>
     /// Holds only the first countdown tween; the nested ones are not kept.
     /// </summary>
-    private DG.Tweening.Tween S;
+    private Tween CountDownTween;
     /// <summary>
     /// Chains three 1-second scale tweens for 3, 2, 1; car control is granted only when the last
     /// one completes, about 3 seconds in.
@@ -155,7 +155,7 @@ public class GameCtl : MonoBehaviour
         List[0].enabled = true;
         // Pause is hidden for the countdown so the chain cannot be interrupted halfway.
         UICtl.Instance.PauseButton.SetActive(false);//去掉暂停
-        S = List[0].transform.DOScale(Vector3.one * 1.2f, 1f).OnComplete(delegate
+        CountDownTween = List[0].transform.DOScale(Vector3.one * 1.2f, 1f).OnComplete(delegate
         {
             List[0].enabled = false;
             List[1].enabled = true;
@@ -416,8 +416,8 @@ public class GameCtl : MonoBehaviour
             case 0:
                 {
                     Debug.Log("增加修车");
-                    PlayerPrefs.SetInt("R", Data.R + 1);
-                    UICtl.Instance.Repair_Gameover.text = UICtl.Instance.RepairText_Shop.text = Data.R.ToString();
+                    PlayerPrefs.SetInt("R", Data.RepairNumber + 1);
+                    UICtl.Instance.Repair_Gameover.text = UICtl.Instance.RepairText_Shop.text = Data.RepairNumber.ToString();
                     break;
                 }
             case 1:
@@ -447,8 +447,8 @@ public class GameCtl : MonoBehaviour
             case 0:
                 {
                     Debug.Log("减少修车");
-                    PlayerPrefs.SetInt("R", Data.R - 1);
-                    UICtl.Instance.RepairText_Shop.text = UICtl.Instance.Repair_Gameover.text = Data.R.ToString();
+                    PlayerPrefs.SetInt("R", Data.RepairNumber - 1);
+                    UICtl.Instance.RepairText_Shop.text = UICtl.Instance.Repair_Gameover.text = Data.RepairNumber.ToString();
                     break;
                 }
             case 1:

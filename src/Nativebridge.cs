@@ -9,7 +9,7 @@ public class Nativebridge : MonoBehaviour
     public delegate void rewardCallback_Delegate();
     public AndroidJavaClass  ajc;
     public AndroidJavaObject currentActivity;
-    public static float ShuNumber=0f;
+    public static float PlayTimeSinceAd=0f;
     public rewardCallback_Delegate rewardCallback;
     public static Nativebridge Instance
     {

@@ -34,18 +34,13 @@ public class Qiandao : MonoBehaviour
     }
     public  void Check()
     {
-        string Bu;
         // Whole dates are compared, so a gap of whole weeks does not look like yesterday or today.
-        Bu = (System.DateTime.Now.AddDays(-1)).ToString ("yyyy-MM-dd");
-        
-
-        string n;
-       
-        n = System.DateTime.Now.ToString("yyyy-MM-dd");
+        string Yesterday = System.DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd");
+        string Today = System.DateTime.Now.ToString("yyyy-MM-dd");
 
         // Last sign-in was yesterday, so the streak continues and button SignTime-1 becomes
         // claimable.
-        if (Bu.Equals(PlayerPrefs.GetString("LastS")))
+        if (Yesterday.Equals(PlayerPrefs.GetString("LastS")))
         {
             ShowSignUI();
             Debug.Log("====启动签到方法第" + PlayerPrefs.GetInt("SignTime") + "天");
@@ -89,7 +84,7 @@ public class Qiandao : MonoBehaviour
         else
         {
             // Already signed today, so the panel stays closed.
-            if (PlayerPrefs.GetString("LastS").Equals(n))
+            if (PlayerPrefs.GetString("LastS").Equals(Today))
             {
                 Debug.Log("====今天签到过了");
                 return;

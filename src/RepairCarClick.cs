@@ -13,7 +13,7 @@ public class RepairCarClick : MonoBehaviour
     public void Click()
     {
         GameObject Manager = Data.Instance.Manager;
-        if (Data.R >= 1)
+        if (Data.RepairNumber >= 1)
         {
             //点击使用道具
             UICtl.Instance.RepairCar();

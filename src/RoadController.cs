@@ -114,12 +114,12 @@ public class RoadController : MonoBehaviour {
     public void PushRoad(GameObject Road)
     {
         ///取出编号
-        int x = int.Parse(Road.transform.name.Substring(1, 1));
+        int RoadNo = int.Parse(Road.transform.name.Substring(1, 1));
         Road.transform.Find("trigger").GetComponent<OnTriggerCreateRoad>().Trigger = true;
         Data.Instance.RoadOnPath.Remove(Road);
         // Both branches destroy the road, so a recycled segment never goes back into the pool
         // lists.
-        if (RoadList_All[x - 1].Count > MaxNumber)
+        if (RoadList_All[RoadNo - 1].Count > MaxNumber)
         {
             Destroy(Road);
             return;

@@ -65,9 +65,9 @@ public class ShowCar : MonoBehaviour
         Slider_Accaleration.fillAmount = (1f / 3) * CarAccaleration[Data.CarNo];
         Slider_Deceleration.fillAmount = (1f / 3) * CarDeceleration[Data.CarNo];
         //锁车查看
-        string V = PlayerPrefs.GetString(LockCAR);
+        string LockState = PlayerPrefs.GetString(LockCAR);
         //如果状态是锁车状态，就显示播放和按钮
-        if (V.Substring(Data.CarNo, 1).Equals("A"))
+        if (LockState.Substring(Data.CarNo, 1).Equals("A"))
         {
             BuyButton.SetActive(true);
             PlayButton.SetActive(false);
@@ -77,8 +77,8 @@ public class ShowCar : MonoBehaviour
             Text Number = script.VedioUI.transform.GetChild(0).GetComponent<Text>();
             //读取LCC + LC
             string CurrentVideoNumber = PlayerPrefs.GetString("LCC").Substring(Data.CarNo, 1);
-            string Currentxuyao = PlayerPrefs.GetString("LC").Substring(Data.CarNo, 1);
-            Number.text = CurrentVideoNumber + "/" + Currentxuyao;
+            string CurrentNeedNumber = PlayerPrefs.GetString("LC").Substring(Data.CarNo, 1);
+            Number.text = CurrentVideoNumber + "/" + CurrentNeedNumber;
 
         }
         else
@@ -107,9 +107,9 @@ public class ShowCar : MonoBehaviour
         Slider_Accaleration.fillAmount = (1f / 3) * CarAccaleration[Data.CarNo];
         Slider_Deceleration.fillAmount = (1f / 3) * CarDeceleration[Data.CarNo];
         //锁车查看
-        string V = PlayerPrefs.GetString(LockCAR);
+        string LockState = PlayerPrefs.GetString(LockCAR);
         //如果状态是锁车状态，就显示播放和按钮
-        if (V.Substring(Data.CarNo, 1).Equals("A"))
+        if (LockState.Substring(Data.CarNo, 1).Equals("A"))
         {
             BuyButton.SetActive(true);
             PlayButton.SetActive(false);
@@ -119,8 +119,8 @@ public class ShowCar : MonoBehaviour
             Text Number = script.VedioUI.transform.GetChild(0).GetComponent<Text>();
             //读取LCC + LC
             string CurrentVideoNumber = PlayerPrefs.GetString("LCC").Substring(Data.CarNo, 1);
-            string Currentxuyao = PlayerPrefs.GetString("LC").Substring(Data.CarNo, 1);
-            Number.text = CurrentVideoNumber + "/" + Currentxuyao;
+            string CurrentNeedNumber = PlayerPrefs.GetString("LC").Substring(Data.CarNo, 1);
+            Number.text = CurrentVideoNumber + "/" + CurrentNeedNumber;
 
         }
         else

@@ -71,7 +71,7 @@ public class UICtl : MonoBehaviour
     {
         Tool_1_Shop.text = Data.Tool_1.ToString();
         Tool_2_Shop.text = Data.Tool_2.ToString();
-        RepairText_Shop.text = Data.R.ToString();
+        RepairText_Shop.text = Data.RepairNumber.ToString();
     }
     #endregion
 
@@ -301,7 +301,7 @@ public class UICtl : MonoBehaviour
         }
     }
 
-    public void ShowSppedColorWithEffect(int NO)
+    public void ShowSpeedColorWithEffect(int NO)
     {
         for (int x = 0; x < SpeedColors.Count; x++)
         {
@@ -362,7 +362,7 @@ public class UICtl : MonoBehaviour
         {
             if (!SpeedColors[0].gameObject.activeSelf)
             {
-                ShowSppedColorWithEffect(1);
+                ShowSpeedColorWithEffect(1);
             }
             img.color = Color_1;
         }
@@ -370,7 +370,7 @@ public class UICtl : MonoBehaviour
         {
             if (!SpeedColors[1].gameObject.activeSelf)
             {
-                ShowSppedColorWithEffect(2);
+                ShowSpeedColorWithEffect(2);
             }
             img.color = Color_2;
         }
@@ -378,7 +378,7 @@ public class UICtl : MonoBehaviour
         {
             if (!SpeedColors[2].gameObject.activeSelf)
             {
-                ShowSppedColorWithEffect(3);
+                ShowSpeedColorWithEffect(3);
             }
             img.color = Color_3;
         }
@@ -386,7 +386,7 @@ public class UICtl : MonoBehaviour
         {
             if (!SpeedColors[3].gameObject.activeSelf)
             {
-                ShowSppedColorWithEffect(4);
+                ShowSpeedColorWithEffect(4);
             }
             img.color = Color_4;
         }
@@ -394,7 +394,7 @@ public class UICtl : MonoBehaviour
         {
             if (!SpeedColors[4].gameObject.activeSelf)
             {
-                ShowSppedColorWithEffect(5);
+                ShowSpeedColorWithEffect(5);
             }
             img.color = Color_5;
         }
@@ -447,11 +447,11 @@ public class UICtl : MonoBehaviour
                 RepairButton.GetComponent<Button>().enabled = true;
                 // With no repair cards the button stays enabled but shows the empty sprite and
                 // hides the count.
-                if (Data.R >= 1)
+                if (Data.RepairNumber >= 1)
                 {
                     RepairButton.GetComponent<Image>().sprite = Have;
                     RepairButton.transform.GetChild(0).gameObject.SetActive(true);
-                    RepairButton.transform.GetChild(0).GetComponent<Text>().text = Data.R.ToString();
+                    RepairButton.transform.GetChild(0).GetComponent<Text>().text = Data.RepairNumber.ToString();
                 }
                 else
                 {
@@ -472,7 +472,7 @@ public class UICtl : MonoBehaviour
                 GoldText_Gamevoer.text = Data.GoldNumber.ToString();
 
                 //维修card
-                Repair_Gameover.text = Data.R.ToString();
+                Repair_Gameover.text = Data.RepairNumber.ToString();
 
 
                 Nativebridge.Instance.ShowBanner(true);
@@ -482,16 +482,16 @@ public class UICtl : MonoBehaviour
 
                 // The first child is the panel body; it grows from 0.6 to full size over half a
                 // second.
-                Transform bu = GameOverPanel.transform.GetChild(0);
-                bu.transform.localScale = Vector3.one * 0.6f;
-                bu.transform.DOScale(Vector3.one, 0.5f).OnComplete(
+                Transform Panel = GameOverPanel.transform.GetChild(0);
+                Panel.transform.localScale = Vector3.one * 0.6f;
+                Panel.transform.DOScale(Vector3.one, 0.5f).OnComplete(
                     () =>
                     {
                         // The interstitial is shown after the open animation once the counter
                         // reaches 50, and the counter is reset.
-                        if (Nativebridge.ShuNumber >= 50)
+                        if (Nativebridge.PlayTimeSinceAd >= 50)
                         {
-                            Nativebridge.ShuNumber = 0;
+                            Nativebridge.PlayTimeSinceAd = 0;
                             Nativebridge.Instance.ShowInterstitialAd();
                         }
                     }
@@ -516,7 +516,7 @@ public class UICtl : MonoBehaviour
     public void RepairCar()
     {
         // Without repair cards the tap does nothing.
-        if (Data.R <= 0)
+        if (Data.RepairNumber <= 0)
         {
             return;
         }

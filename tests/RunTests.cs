@@ -365,7 +365,7 @@ public class RunTests : GameTest
         Wait(2.1f);
         Assert.True(Shown("GameOverPanel"));
         Assert.Equal(shown + 1, Out.Split("showInterstitialAd_JALBEVIA").Length);
-        Assert.Equal(0, Nativebridge.ShuNumber);
+        Assert.Equal(0, Nativebridge.PlayTimeSinceAd);
     }
 
     [Fact]
