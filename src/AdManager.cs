@@ -32,15 +32,15 @@ public class AdManager : MonoBehaviour
     }
     public void StartGaneReport()
     { 
-        EventParams eventParams = new EventParams("menu", "menu_startgame", "0");
-        Nativebridge.Instance.ReportAnalytics("Button_Event", eventParams);
+        EventParams eventParams = new EventParams(Data.Menu, "menu_startgame", "0");
+        Nativebridge.Instance.ReportAnalytics(Data.ButtonEvent, eventParams);
     }
     //在没钱界面看广告加钱
     public void WatchAdToAddMoney_InNomoney()
     { 
         //在没钱界面，点击观看视频获得300金币
-        EventParams eventParams = new EventParams("NoMoneyUI", "ClickVedio_AddMoney", "1");
-        Nativebridge.Instance.ReportAnalytics("Button_Event", eventParams);
+        EventParams eventParams = new EventParams(Data.NoMoneyUI, Data.ClickVedio_AddMoney, "1");
+        Nativebridge.Instance.ReportAnalytics(Data.ButtonEvent, eventParams);
         // Only one reward callback is held at a time, so a new request replaces any pending one.
         Nativebridge.Instance.rewardCallback = RealWatchAdGetMoney_InNoMoney;
         Nativebridge.Instance.ShowRewardedVideoAd();
@@ -55,8 +55,8 @@ public class AdManager : MonoBehaviour
         UICtl.Instance.UpdateGoldNumberText();
         UICtl.Instance.UpdateGoldNumber_GameScene();
         //在没钱界面，看完视频获得300金币
-        EventParams eventParams = new EventParams("NoMoneyUI", "WatchVedio_AddMoney_Success", "1");
-        Nativebridge.Instance.ReportAnalytics("Button_Event", eventParams);
+        EventParams eventParams = new EventParams(Data.NoMoneyUI, Data.WatchVedio_AddMoney_Success, "1");
+        Nativebridge.Instance.ReportAnalytics(Data.ButtonEvent, eventParams);
         UICtl.Instance.ShowTip(300);
     }
 
@@ -64,15 +64,15 @@ public class AdManager : MonoBehaviour
     public void WatchAdToAddMoneyDirect()
     {
         // 开始界面，点击看视频直接得300金币
-        EventParams eventParams = new EventParams("menu", "menu_jiajinbi_video", "1");
-        Nativebridge.Instance.ReportAnalytics("Button_Event", eventParams);
+        EventParams eventParams = new EventParams(Data.Menu, "menu_jiajinbi_video", "1");
+        Nativebridge.Instance.ReportAnalytics(Data.ButtonEvent, eventParams);
         Nativebridge.Instance.rewardCallback = RealWatchAdGetDirect;
         Nativebridge.Instance.ShowRewardedVideoAd();
     }
     void RealWatchAdGetDirect()
     {
-        EventParams eventParams = new EventParams("menu", "menu_jiajinbi_video_success", "1");
-        Nativebridge.Instance.ReportAnalytics("Button_Event", eventParams); 
+        EventParams eventParams = new EventParams(Data.Menu, "menu_jiajinbi_video_success", "1");
+        Nativebridge.Instance.ReportAnalytics(Data.ButtonEvent, eventParams); 
         // Same 300-coin grant as the no-money path, but the success event is reported before the
         // coins are added.
         PlayerPrefs.SetInt("G", Data.GoldNumber + 300);
@@ -86,7 +86,7 @@ public class AdManager : MonoBehaviour
     { 
         //修理界面点击看视频修理
         EventParams eventParams = new EventParams("fail", "fail_AddRepair", "1");
-        Nativebridge.Instance.ReportAnalytics("Button_Event", eventParams);
+        Nativebridge.Instance.ReportAnalytics(Data.ButtonEvent, eventParams);
 
         Nativebridge.Instance.rewardCallback = WatchAdAddRepair;
         Nativebridge.Instance.ShowRewardedVideoAd();
@@ -96,7 +96,7 @@ public class AdManager : MonoBehaviour
     {
         //在失败界面，点击修理按钮，并且看完视频获得修车
         EventParams eventParams = new EventParams("fail", "fail_AddRepair_success", "1");
-        Nativebridge.Instance.ReportAnalytics("Button_Event", eventParams);
+        Nativebridge.Instance.ReportAnalytics(Data.ButtonEvent, eventParams);
         // Looks up GameCtl under the manager each time, so it must exist as a child when the
         // reward fires.
         Data.Instance.Manager.GetComponentInChildren<GameCtl>().AddTool(0);

@@ -9,9 +9,9 @@ public class BuyCar : MonoBehaviour
     public void ClickBuyCar()
     {
         //看视频之前，按钮点击事件
-        EventParams_2 eventParams = new EventParams_2("ClickVedio_UnLockCar", "shop", (Data.CarNo + 1).ToString());
+        EventParams_2 eventParams = new EventParams_2(Data.ClickVedio_UnLockCar, "shop", (Data.CarNo + 1).ToString());
         Debug.Log("解锁第" + (Data.CarNo + 1).ToString() + "辆车");
-        Nativebridge.Instance.ReportAnalytics("Video_Event", eventParams);
+        Nativebridge.Instance.ReportAnalytics(Data.VideoEvent, eventParams);
         Nativebridge.Instance.rewardCallback = Buy;
         Nativebridge.Instance.ShowRewardedVideoAd();
     }
@@ -19,8 +19,8 @@ public class BuyCar : MonoBehaviour
     public void Buy()
     {
         //看完视频的事件
-        EventParams_2 eventParams = new EventParams_2("WatchVedio_UnlockCar_Success", "shop", (Data.CarNo + 1).ToString());
-        Nativebridge.Instance.ReportAnalytics("Video_Event", eventParams);
+        EventParams_2 eventParams = new EventParams_2(Data.WatchVedio_UnlockCar_Success, "shop", (Data.CarNo + 1).ToString());
+        Nativebridge.Instance.ReportAnalytics(Data.VideoEvent, eventParams);
         string VideoCounts = PlayerPrefs.GetString("LCC");
         // Each car index maps to one character of "LCC"; the digit there is the number of videos
         // already watched for that car.
@@ -40,15 +40,15 @@ public class BuyCar : MonoBehaviour
         if (Watched == Needed)
         {
             Debug.Log("解锁车");
-            string LockState = PlayerPrefs.GetString("LockCar");
+            string LockState = PlayerPrefs.GetString(ShowCar.LockCAR);
             Debug.Log(LockState);
             string LockState_Head = LockState.Substring(0, Data.CarNo);
             // Uses the "LCC" length for the tail, so "LockCar" has to be the same length as "LCC".
             string LockState_Tail = LockState.Substring(Data.CarNo + 1, VideoCounts_Length - 1 - Data.CarNo);
-            PlayerPrefs.SetString("LockCar", LockState_Head + Watched.ToString() + LockState_Tail);
+            PlayerPrefs.SetString(ShowCar.LockCAR, LockState_Head + Watched.ToString() + LockState_Tail);
 
-            EventParams_2 eventParams_ = new EventParams_2("WatchVedio_UnlockCar_Success", "shop", (Data.CarNo + 1).ToString());
-            Nativebridge.Instance.ReportAnalytics("Video_Event", eventParams_);
+            EventParams_2 eventParams_ = new EventParams_2(Data.WatchVedio_UnlockCar_Success, "shop", (Data.CarNo + 1).ToString());
+            Nativebridge.Instance.ReportAnalytics(Data.VideoEvent, eventParams_);
         }
         // Refreshes the shop so the new count or unlocked car is shown.
         UICtl.Instance.ReadyPanel.GetComponent<Switchover>().ShowCars();

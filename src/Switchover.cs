@@ -58,7 +58,7 @@ public class Switchover : MonoBehaviour
         car.transform.rotation = Quaternion.Euler(v);
         // "LockCar" holds one character per car; "A" at the car's index means locked. The string
         // must be longer than CarNo or Substring throws.
-        if (PlayerPrefs.GetString("LockCar").Substring(Data.CarNo,1).Equals("A"))
+        if (PlayerPrefs.GetString(ShowCar.LockCAR).Substring(Data.CarNo,1).Equals("A"))
         {
             //如果此车车需要解锁
             show.BuyButton.SetActive(true);
