@@ -13,7 +13,6 @@ public class SlashShowCar : MonoBehaviour
     bool check;
     Ray _ray;
     RaycastHit _hit;
-    Vector3 tempPos;
 
     Switchover manager;
     // Use this for initialization
